@@ -1,0 +1,9 @@
+using UnityEngine;
+
+/// <summary>
+/// No overrides, so it behaves entirely as Gnome.
+/// </summary>
+public class FishermanGnome : Gnome
+{
+
+}
