@@ -1,8 +1,8 @@
 using UnityEngine;
 
 /// <summary>
-/// Per-type tuning that each gnome subclass copies into its own fields in Start. An edit here only
-/// affects gnomes whose Start runs afterwards.
+/// Per-type tuning that each gnome subclass copies into its own fields in Start (the walk speed in
+/// Gnome.Awake). An edit here only affects gnomes whose Start (or Awake) runs afterwards.
 /// </summary>
 public static class Config_GnomeParameters
 {

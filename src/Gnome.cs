@@ -4,7 +4,8 @@ using System.Collections.Generic;
 using UnityEngine;
 
 /// <summary>
-/// Base for all gnome kinds. Subclasses set speeds, hits and coin value in Start.
+/// Base for all gnome kinds. Awake sets the walk speed; subclasses set the other speeds, hits and
+/// coin value in Start.
 /// </summary>
 public class Gnome : MonoBehaviour
 {
@@ -52,12 +53,7 @@ public class Gnome : MonoBehaviour
         gnomeRigidbody = gameObject.GetComponent<Rigidbody2D>();
         // GnomeManager.instance must already exist when any gnome wakes.
         gnomeExplosionPrefab = GnomeManager.instance.gnomeExplosionPrefab;
-    }
-
-    // Start is called before the first frame update
-    void Start()
-    {
-        // Set the Gnome Config Value
+        // Set here, as subclasses declare their own Start, which hides a Start of this class.
         walkSpeed = Config_GnomeParameters.GnomeWalkSpeed;
     }
 

@@ -171,7 +171,7 @@ public class UIManager : MonoBehaviour
     {
         // Story text is chosen by level only while the game is unfinished. Levels other than 0 to
         // 2 keep the previous text and sprite.
-        if (GameManager.instance.gameResult == GameManager.GameResult.NotFinished)
+        if (GameManager.instance.gameResult == GameManager.GameResult.None)
         {
             resultText.gameObject.SetActive(false);
 
@@ -207,7 +207,7 @@ public class UIManager : MonoBehaviour
                     break;
             }
 
-            // Shown whenever the result is anything other than NotFinished.
+            // Shown whenever the result is anything other than None.
             resultText.gameObject.SetActive(true);
         }
     }
