@@ -202,7 +202,7 @@ public class JobTests
         p.Click();
         Assert.Equal(1, Items.bearTrapAmount);
 
-        Assert.True(p.Defend(() => gnome == null, 10, gnome));
+        Assert.True(p.Defend(() => gnome == null, 10, g => g == gnome));
         Assert.True(gnome.isHit);
         Assert.Equal(GameManager.GameState.LevelGame, Game.gameState);
     }

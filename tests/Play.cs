@@ -51,12 +51,12 @@ static class Play
     public static void Hit(this Player p, Gnome g) =>
         p.ClickAt(g.transform.position + (g is FloatingGnome f && !f.isMushroomHit ? Vector3.up : Vector3.zero));
 
-    /// <summary>Knocks out the lowest falling gnome but the spared one, click by click, until done.</summary>
-    public static bool Defend(this Player p, Func<bool> done, float seconds, Gnome spared = null)
+    /// <summary>Knocks out the lowest falling gnome but spared ones, click by click, until done.</summary>
+    public static bool Defend(this Player p, Func<bool> done, float seconds, Func<Gnome, bool> spared = null)
     {
         for (float t = 0; t < seconds && !done(); t += 2 * Player.Step)
         {
-            var g = Falling().FirstOrDefault(f => f != spared);
+            var g = Falling().FirstOrDefault(f => spared == null || !spared(f));
             if (g != null) p.Hit(g);
             else p.Wait(2 * Player.Step);
         }
