@@ -105,7 +105,7 @@ public class JobTests
     public void ClickedCoinsAndASelectedMagnetRaiseTheMoney()
     {
         var p = Play.Level(() => Play.Give(ItemType.Magnet));
-        Assert.True(p.Defend(() => Play.Coins().Length >= 2, 40));
+        Assert.True(p.Defend(() => Play.Coins().Any(), 40));
         p.Defend(() => false, 1.5f);
 
         var coins = Play.Coins();
@@ -116,6 +116,8 @@ public class JobTests
         Assert.Equal(before + picked.Sum(c => c.coinValue), Game.money, 3);
         Assert.Equal(Game.money.ToString("F2"), UIManager.instance.moneyAmountText.text);
 
+        Assert.True(p.Defend(() => Play.Coins().Any(), 40));
+        p.Defend(() => false, 1.5f);
         var left = Play.Coins().First();
         before = Game.money;
         p.Key(1);

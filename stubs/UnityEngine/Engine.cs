@@ -39,9 +39,6 @@ namespace UnityEngine
         /// <summary>Set by Application.Quit.</summary>
         public static bool QuitRequested { get; internal set; }
 
-        /// <summary>Exceptions thrown by the game's scripts; the frame goes on, as in the engine.</summary>
-        public static readonly List<Exception> Errors = new List<Exception>();
-
         sealed class Routine
         {
             public MonoBehaviour owner;
@@ -64,7 +61,6 @@ namespace UnityEngine
             routines.Clear();
             invokes.Clear();
             overlaps.Clear();
-            Errors.Clear();
             hover = null;
             frame = 0;
             time = 0;
@@ -328,7 +324,7 @@ namespace UnityEngine
             }
             catch (TargetInvocationException e)
             {
-                Errors.Add(e.InnerException);
+                // Logged, and the frame goes on, as in the engine.
                 Console.Error.WriteLine(e.InnerException);
             }
         }
@@ -365,7 +361,6 @@ namespace UnityEngine
             }
             catch (Exception e)
             {
-                Errors.Add(e);
                 Console.Error.WriteLine(e);
                 r.done = true;
                 return;
