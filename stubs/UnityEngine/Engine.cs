@@ -114,7 +114,7 @@ namespace UnityEngine
             RunRoutines(invokes);
             foreach (var go in Live().ToArray())
                 foreach (var animator in go.components.OfType<Animator>().ToArray())
-                    if (animator.enabled && Runs(animator)) animator.Advance(deltaTime);
+                    if (Runs(animator)) animator.Advance(deltaTime);
             FlushDestroy();
             mouseDown = false;
             keysDown.Clear();
@@ -391,7 +391,8 @@ namespace UnityEngine
         static void Physics(float dt)
         {
             var colliders = Live().SelectMany(go => go.components.OfType<Collider2D>()).Where(Live).ToArray();
-            var ground = colliders.Where(c => !c.isTrigger && c.attachedRigidbody == null).ToArray();
+            var bodyOf = colliders.ToDictionary(c => c, c => c.attachedRigidbody);
+            var ground = colliders.Where(c => !c.isTrigger && bodyOf[c] == null).ToArray();
             foreach (var go in Live().ToArray())
             {
                 var body = go.GetComponent<Rigidbody2D>();
@@ -399,7 +400,7 @@ namespace UnityEngine
                 body.linearVelocityY += Gravity * body.gravityScale * dt;
                 if (body.linearVelocity.sqrMagnitude > 0) go.transform.position += (Vector3)(body.linearVelocity * dt);
                 if (body.angularVelocity != 0) go.transform.rotation = Quaternion.Euler(0, 0, go.transform.eulerAngles.z + body.angularVelocity * dt);
-                foreach (var solid in colliders.Where(c => !c.isTrigger && c.attachedRigidbody == body))
+                foreach (var solid in colliders.Where(c => !c.isTrigger && bodyOf[c] == body))
                     foreach (var under in ground)
                     {
                         var a = solid.bounds;
@@ -418,8 +419,8 @@ namespace UnityEngine
                 {
                     Collider2D a = colliders[i], b = colliders[j];
                     if (!a.isTrigger && !b.isTrigger) continue;
-                    var bodyA = a.attachedRigidbody;
-                    var bodyB = b.attachedRigidbody;
+                    var bodyA = bodyOf[a];
+                    var bodyB = bodyOf[b];
                     if ((bodyA == null && bodyB == null) || bodyA == bodyB) continue;
                     if (Overlap(bounds[a], bounds[b])) now.Add((a, b));
                 }
