@@ -87,6 +87,7 @@ public class Gnome : MonoBehaviour
         if (moneyDropAmount > 0f)
         {
             List<int> coinValues = new List<int>();
+            List<GameObject> coinPrefabs = new List<GameObject>();
 
             int dropAmount = Mathf.FloorToInt(moneyDropAmount * 100);
             int usableCoinValue = 0;
@@ -94,6 +95,7 @@ public class Gnome : MonoBehaviour
             foreach(CoinPrefabs coin in GnomeManager.instance.coinPrefabs)
             {
                 coinValues.Add(Mathf.FloorToInt(coin.coinValue * 100));
+                coinPrefabs.Add(coin.coinPrefab);
             }
 
             for (int i = 0; i < 100; i++)
@@ -103,7 +105,7 @@ public class Gnome : MonoBehaviour
                 if (usableCoinValue + coinValues[k] <= dropAmount)
                 {
                     usableCoinValue += coinValues[k];
-                    dropCoins.Add(GnomeManager.instance.coinPrefabs[k].coinPrefab);
+                    dropCoins.Add(coinPrefabs[k]);
                 }
 
                 if(usableCoinValue == dropAmount)
@@ -114,11 +116,12 @@ public class Gnome : MonoBehaviour
                 // Coins worth more than what is still missing can never fit again.
                 int differenceValue = dropAmount - usableCoinValue;
 
-                for (int y = 0; y < coinValues.Count; y++)
+                for (int y = coinValues.Count - 1; y >= 0; y--)
                 {
                     if (coinValues[y] > differenceValue)
                     {
                         coinValues.RemoveAt(y);
+                        coinPrefabs.RemoveAt(y);
                     }
                 }
             }
@@ -192,13 +195,13 @@ public class Gnome : MonoBehaviour
 
     /// <summary>
     /// Counts one gnome off the level; at zero or below the next game state follows after two
-    /// seconds.
+    /// seconds, unless a landed gnome has already lost the round.
     /// </summary>
     public void UpdateHitableGnomeAmount()
     {
         GnomeManager.instance.hitableGnomeAmount--;
 
-        if(GnomeManager.instance.hitableGnomeAmount <= 0)
+        if(GnomeManager.instance.hitableGnomeAmount <= 0 && GameManager.instance.gameResult == GameManager.GameResult.None)
         {
             GameManager.instance.NextGameState(2f);
         }

@@ -48,13 +48,14 @@ public class GnomeManager : MonoBehaviour
     #endregion
 
     /// <summary>
-    /// Runs in the editor: each entry's coinValue is overwritten with the value on its prefab's
-    /// Coin component, so edits to the entry's own field do not stick.
+    /// Runs in the editor: each entry with a prefab has its coinValue overwritten with the value on
+    /// its prefab's Coin component, so edits to the entry's own field do not stick.
     /// </summary>
     void OnValidate()
     {
         foreach (CoinPrefabs coin in coinPrefabs)
         {
+            if (coin.coinPrefab == null) continue;
             coin.coinValue = coin.coinPrefab.GetComponent<Coin>().coinValue;
         }
     }

@@ -21,7 +21,7 @@ public class ShopkeeperArm : MonoBehaviour
 
     void Update()
     {
-        angleZ = Mathf.Lerp(transform.rotation.eulerAngles.z, targetAngleZ, Time.deltaTime * armRotationSpeed);
+        angleZ = Mathf.LerpAngle(transform.rotation.eulerAngles.z, targetAngleZ, Time.deltaTime * armRotationSpeed);
         transform.rotation = Quaternion.Euler(0, 0, angleZ);
     }
 

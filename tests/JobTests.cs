@@ -88,9 +88,17 @@ public class JobTests
     {
         var p = Play.Level(() => { Play.Give(ItemType.Magnet); Game.AddMoney(5); House.health = 40; });
 
-        Assert.True(p.WaitFor(() => UIManager.instance.storyUI.activeInHierarchy, 60));
-        Assert.Equal(GameManager.GameResult.Lose, Game.gameResult);
+        // All gnomes but one are knocked out; the last lands and is knocked out on the ground.
+        Assert.True(p.Defend(() => GnomeManager.instance.hitableGnomeAmount == 1, 60));
+        Assert.True(p.WaitFor(() => Game.gameResult == GameManager.GameResult.Lose, 60));
+        var last = Play.All<Gnome>().Single(g => !g.isHit);
+        for (int i = 0; i < 20 && !last.isHit; i++) p.Hit(last);
+        Assert.Equal(0, GnomeManager.instance.hitableGnomeAmount);
+
+        Assert.True(p.WaitFor(() => UIManager.instance.storyUI.activeInHierarchy, 5));
         Assert.Contains("text ResultText: YOU LOST!", p.Show());
+        p.Wait(3);
+        Assert.Equal(GameManager.GameState.Story, Game.gameState);
 
         p.Press("Continue");
         p.Wait(1.5f);

@@ -56,10 +56,16 @@ public class RuleTests
             Assert.Equal(g.moneyDropAmount, g.dropCoins.Sum(c => c.GetComponent<Coin>().coinValue), 3);
 
         var gnome = gnomes[0];
-        gnome.dropCoins.Clear();
         gnome.moneyDropAmount = 0.7f;
-        gnome.AddDropCoins();
-        Assert.Equal(0.7f, gnome.dropCoins.Sum(c => c.GetComponent<Coin>().coinValue), 3);
+        var manager = GnomeManager.instance;
+        // Largest coin first: the coins still used after the large ones no longer fit keep their values.
+        foreach (var coins in new[] { manager.coinPrefabs, manager.coinPrefabs.Reverse().ToArray() })
+        {
+            manager.coinPrefabs = coins;
+            gnome.dropCoins.Clear();
+            gnome.AddDropCoins();
+            Assert.Equal(0.7f, gnome.dropCoins.Sum(c => c.GetComponent<Coin>().coinValue), 3);
+        }
     }
 
     [Fact]

@@ -126,7 +126,12 @@ namespace UnityEngine
         public static int FloorToInt(float f) => (int)MathF.Floor(f);
         public static int Clamp(int value, int min, int max) => value < min ? min : value > max ? max : value;
         public static float Clamp01(float value) => value < 0 ? 0 : value > 1 ? 1 : value;
-        public static float Lerp(float a, float b, float t) => a + (b - a) * Clamp01(t);
+        /// <summary>Lerp along the shorter way round: 350 to 10 passes 0, not 180.</summary>
+        public static float LerpAngle(float a, float b, float t)
+        {
+            float delta = ((b - a) % 360 + 540) % 360 - 180;
+            return a + delta * Clamp01(t);
+        }
         public static float Atan2(float y, float x) => MathF.Atan2(y, x);
     }
 
