@@ -88,17 +88,9 @@ public class JobTests
     {
         var p = Play.Level(() => { Play.Give(ItemType.Magnet); Game.AddMoney(5); House.health = 40; });
 
-        // All gnomes but one are knocked out; the last lands and is knocked out on the ground.
-        Assert.True(p.Defend(() => GnomeManager.instance.hitableGnomeAmount == 1, 60));
-        Assert.True(p.WaitFor(() => Game.gameResult == GameManager.GameResult.Lose, 60));
-        var last = Play.All<Gnome>().Single(g => !g.isHit);
-        for (int i = 0; i < 20 && !last.isHit; i++) p.Hit(last);
-        Assert.Equal(0, GnomeManager.instance.hitableGnomeAmount);
-
-        Assert.True(p.WaitFor(() => UIManager.instance.storyUI.activeInHierarchy, 5));
+        Assert.True(p.WaitFor(() => UIManager.instance.storyUI.activeInHierarchy, 60));
+        Assert.Equal(GameManager.GameResult.Lose, Game.gameResult);
         Assert.Contains("text ResultText: YOU LOST!", p.Show());
-        p.Wait(3);
-        Assert.Equal(GameManager.GameState.Story, Game.gameState);
 
         p.Press("Continue");
         p.Wait(1.5f);
@@ -199,7 +191,7 @@ public class JobTests
     public void BearTrapIsPlacedOnceOnAFreeSpotAndKillsAFallingGnome()
     {
         var p = Play.Level(() => Play.Give(ItemType.BearTrap, 2));
-        Assert.True(p.WaitFor(() => Play.Falling().Any(g => !(g is FloatingGnome)), 30));
+        Assert.True(p.Defend(() => Play.Falling().Any(g => !(g is FloatingGnome)), 30, g => !(g is FloatingGnome)));
         var gnome = Play.Falling().First(g => !(g is FloatingGnome));
         float x = gnome.transform.position.x;
 

@@ -174,8 +174,8 @@ public class RuleTests
     public void CunningGnomeDodgesItsFirstHitAndIsKnockedOutByTheSecond()
     {
         var p = Play.Level(() => Game.currentLevel = 2);
-        Assert.True(p.Defend(() => Play.Falling().Any(g => g is CunningGnome), 40, g => g is CunningGnome));
-        var cunning = Play.Falling().First(g => g is CunningGnome);
+        Assert.True(p.Defend(() => Play.Falling().Any(g => g is CunningGnome && g.hitCount == 0), 40, g => g is CunningGnome && g.hitCount == 0));
+        var cunning = Play.Falling().First(g => g is CunningGnome && g.hitCount == 0);
         float x = cunning.transform.position.x;
 
         while (cunning.hitCount == 0 && cunning != null) p.Hit(cunning);
