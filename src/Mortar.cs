@@ -62,7 +62,7 @@ public class Mortar : Item
                 House.health -= damage;
                 // Health is kept within 0–100. For example, 10 − 15 becomes 0, which ends the game
                 // as a win.
-                House.health = Mathf.Clamp(House.health, 0, 100);
+                House.health = Mathf.Clamp(House.health, 0, House.maxHealth);
 
                 if (House.health <= 0)
                 {
