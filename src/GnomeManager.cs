@@ -166,8 +166,6 @@ public class GnomeManager : MonoBehaviour
             {
                 case GnomeType.SmallGnome:
                     _gnome = Instantiate(gnome, RandomPositionZone(SpawnZoneManager.instance.smallGnomeZoneCollider_TopView), Quaternion.identity, gnomeContainer.transform);
-                    // The Vector3 difference converts to Vector2 and drops z, the same result as
-                    // the explicit casts in the default case.
                     gnomePositions.Add(_gnome.transform.position - SpawnZoneManager.instance.smallGnomeZonePosition_TopView);
                     gnomesOnLevelGameObjects.Add(_gnome);
                     break;
@@ -178,7 +176,7 @@ public class GnomeManager : MonoBehaviour
                     break;
                 default:
                     _gnome = Instantiate(gnome, RandomPositionZone(SpawnZoneManager.instance.gnomeZoneCollider_TopView), Quaternion.identity, gnomeContainer.transform);
-                    gnomePositions.Add((Vector2)_gnome.transform.position - (Vector2)SpawnZoneManager.instance.gnomeZonePosition_TopView);
+                    gnomePositions.Add(_gnome.transform.position - SpawnZoneManager.instance.gnomeZonePosition_TopView);
                     gnomesOnLevelGameObjects.Add(_gnome);
                     break;
             }
