@@ -136,7 +136,7 @@ public class Gnome : MonoBehaviour
     {
         AudioManager.instance.PlayRandomSound(AudioManager.instance.coinSplashSounds);
 
-        GameObject gameObject;
+        GameObject coin;
 
         for(int i = 0; i < dropCoins.Count; i++)
         {
@@ -149,9 +149,9 @@ public class Gnome : MonoBehaviour
 
             // Parented under the level's coin container, which exists only after the LevelGame
             // state has created it.
-            gameObject = Instantiate(dropCoins[i], coinPosition, transform.rotation, GameManager.instance.coinContainer.transform);
+            coin = Instantiate(dropCoins[i], coinPosition, transform.rotation, GameManager.instance.coinContainer.transform);
 
-            gameObject.GetComponent<Rigidbody2D>().AddForce(explosionDirection * dropForce, ForceMode2D.Impulse);
+            coin.GetComponent<Rigidbody2D>().AddForce(explosionDirection * dropForce, ForceMode2D.Impulse);
         }
     }
 
