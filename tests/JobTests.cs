@@ -3,7 +3,7 @@ using UnityEngine;
 using Xunit;
 using ItemType = ItemManager.ItemType;
 
-/// <summary>One test a job of ../shared/GAME.md, played from the start through the scenes of example/.</summary>
+/// <summary>One test for each of the game's jobs, played from the start through the scenes of example/.</summary>
 public class JobTests
 {
     static GameManager Game => GameManager.instance;
